@@ -621,7 +621,7 @@ namespace UDC2Stick
             arrIsofileItems.Clear();
 
             string strAppName;
-            string strAppPath = Process.GetCurrentProcess().MainModule.FileName;
+            string strAppPath = Application.ExecutablePath;
 
             if (strAppPath != string.Empty)
             {
