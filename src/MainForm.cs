@@ -135,7 +135,7 @@ namespace UDC2Stick
         /// <summary>
         /// Last "Error..." text captured from dd output. Empty means none was seen.
         /// </summary>
-        private string strDDErrorText;
+        private string strDDErrorText = string.Empty;
         /// <summary>
         /// Number of stderr lines received so far.
         /// </summary>
@@ -387,7 +387,7 @@ namespace UDC2Stick
                 // rest must parse as a whole number. Lines containing "records" are skipped.
                 // Example: "1,024M" becomes 1024 MiB, which is 1073741824 bytes; with a
                 // 2147483648-byte image that gives 50.
-                if (e.Data.Contains("0M") && !e.Data.Contains("records"))
+                if (e.Data.Contains("M") && !e.Data.Contains("records"))
                 {
                     // get value from data
                     string strvTemp = e.Data;
@@ -502,6 +502,13 @@ namespace UDC2Stick
                     }
                 }
             } // end foreach
+
+            // Without a match strIndex names the last USB disk seen, not the selected drive.
+            if (!bFound)
+            {
+                MessageBox.Show("The Target USB-Device " + strTargetUSB + "\n is no USB disk", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
 
             int iError = 0;
             try
@@ -679,7 +686,7 @@ namespace UDC2Stick
             bool bVALBEDORFormat = false;
             try
             {
-                using (FileStream isoStream = File.Open(strIsofile, FileMode.Open))
+                using (FileStream isoStream = File.Open(strIsofile, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     // DiscUtils reader opened with Joliet enabled and version suffixes hidden.
                     // Only the volume label is checked.
@@ -914,7 +921,7 @@ namespace UDC2Stick
             }
 
             // Controls stay disabled while the disk is checked and written. They are re-enabled on
-            // the too-small path and after the write.
+            // the too-small and error paths and after the write.
             EnableDisableCopyControls(false);
 
             ulong ulPhysicalDriveSize = 0;
@@ -985,7 +992,7 @@ namespace UDC2Stick
                     return;
                 }
             }
-            catch (Exception)
+            catch (Exception exp)
             {
                 TextWriter tw = File.AppendText("PrepareStick.log");
                 try
@@ -998,8 +1005,10 @@ namespace UDC2Stick
                 {
                     tw.Dispose();
                 }
-                // Logs the sizes seen so far, then rethrows to the caller.
-                throw;
+                // Logs the sizes seen so far, reports the error and restores the idle state.
+                MessageBox.Show(exp.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                EnableDisableCopyControls(true);
+                return;
             }
 
             refreshUSBDevicelistToolStripMenuItem.Enabled = false;

@@ -201,14 +201,16 @@ namespace UDC2Stick.Tests
         }
 
         /// <summary>
-        /// Writes an image of a little over 10 MiB to stick 1 of sticks.txt, whose size is given,
-        /// answering Yes to the warning; returns the dialogs seen.
+        /// Writes an image of a little over 10 MiB to the target drive, stick 1 of sticks.txt unless
+        /// told, whose size is given, with other sticks listed before it; answers Yes to the
+        /// warning and returns the dialogs seen.
         /// </summary>
-        List<string> Write(string stickSize, MainForm form)
+        List<string> Write(string stickSize, MainForm form, string otherSticks = "", string target = "E:\\STICK")
         {
-            File.WriteAllText("sticks.txt", "1;E:;STICK;" + stickSize + ";Generic Flash Disk USB Device\n");
+            File.WriteAllText("sticks.txt", otherSticks + "1;E:;STICK;" + stickSize + ";Generic Flash Disk USB Device\n");
             MakeIso(Path.Combine(work, "own.iso"), "VALBEDOR_UDC_TO", 10 * 1024 * 1024 + 300000);
             form.Show();
+            Find<ComboBox>(form, "IDC_COMBO_DESTUSBDEVICE").SelectedItem = target;
             return Answering(text => text.StartsWith("Warning") ? DialogResult.Yes : DialogResult.OK,
                 () => Find<Button>(form, "IDC_BUTTON_COPYFILES").PerformClick());
         }
@@ -234,6 +236,26 @@ namespace UDC2Stick.Tests
             MainForm form = new MainForm(false);
             List<string> seen = Write("1000000", form);
             Assert.Contains("has not enough space", seen.Last());
+            Assert.False(File.Exists("harddisk1.img"));
+            Assert.True(Find<Button>(form, "IDC_BUTTON_COPYFILES").Enabled);
+            form.Close();
+        }
+
+        [Fact]
+        public void WriteStopsAtDriveItCannotMatchOrSize()
+        {
+            // The chosen card reader is no USB disk: the USB stick must not be written in its place.
+            MainForm form = new MainForm(false);
+            List<string> seen = Write("8004304896", form, "2;F:;CARD;8004304896;SD Card Reader;SCSI\n", "F:\\CARD");
+            Assert.Contains(seen, text => text.Contains("is no USB disk"));
+            Assert.StartsWith("Error: Duplication was NOT successful", seen.Last());
+            Assert.False(File.Exists("harddisk1.img"));
+            form.Close();
+
+            // A USB card reader without media has no Size: the error is shown and the controls come back.
+            form = new MainForm(false);
+            seen = Write("8004304896", form, "2;F:;;;USB Card Reader USB Device\n");
+            Assert.StartsWith("Error: ", seen.Last());
             Assert.False(File.Exists("harddisk1.img"));
             Assert.True(Find<Button>(form, "IDC_BUTTON_COPYFILES").Enabled);
             form.Close();

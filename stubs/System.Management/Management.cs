@@ -2,6 +2,8 @@
 // It holds no real devices: it answers the WQL queries of MainForm over the stand-in USB sticks
 // listed in sticks.txt in the current working directory, one stick a line:
 //   index;drive;label;size in bytes;caption      e.g. 1;E:;STICK;8004304896;Generic Flash Disk USB Device
+// An empty size is a disk without media (Size null). A sixth field sets the disk's InterfaceType
+// (USB if none), e.g. SCSI for a card reader that is no USB disk.
 // Each stick is one Win32_DiskDrive, one Win32_DiskPartition and one Win32_LogicalDisk, joined by
 // Win32_DiskDriveToDiskPartition and Win32_LogicalDiskToPartition. No sticks.txt: no sticks.
 using System.Collections;
@@ -163,11 +165,12 @@ namespace System.Management
             {
                 if (line.Trim().Length == 0)
                     continue;
-                string[] f = line.Split(new char[] { ';' }, 5);
+                string[] f = line.Split(';');
                 uint index = uint.Parse(f[0]);
                 ManagementObject disk = new ManagementObject("Win32_DiskDrive",
                     "Caption", f[4], "Description", "Disk drive", "DeviceID", "PHYSICALDRIVE" + index,
-                    "Index", index, "InterfaceType", "USB", "Model", f[4], "Size", ulong.Parse(f[3]));
+                    "Index", index, "InterfaceType", f.Length > 5 ? f[5] : "USB", "Model", f[4],
+                    "Size", f[3].Length == 0 ? null : (object)ulong.Parse(f[3]));
                 ManagementObject partition = new ManagementObject("Win32_DiskPartition",
                     "DeviceID", "Disk #" + index + ", Partition #0");
                 ManagementObject logical = new ManagementObject("Win32_LogicalDisk",
