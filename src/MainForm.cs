@@ -139,7 +139,7 @@ namespace UDC2Stick
         /// <summary>
         /// Number of stderr lines received so far.
         /// </summary>
-        private long lastValue;
+        private long lStderrLines;
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.MenuStrip MenuStrip;
@@ -353,12 +353,12 @@ namespace UDC2Stick
             Int32 TempExitCode = p.ExitCode;
             // After exit, wait in 500 ms windows (10 × 50 ms) until a whole window passes with no
             // new stderr line, so late progress and error lines are handled before the exit code
-            // is returned. Only stderr lines advance lastValue.
-            long localValue = lastValue;
+            // is returned. Only stderr lines advance lStderrLines.
+            long lStderrLinesSeen = lStderrLines;
             for (int i = 0; i < 10; i++) { Thread.Sleep(50); Application.DoEvents(); }
-            while (localValue != lastValue)
+            while (lStderrLinesSeen != lStderrLines)
             {
-                localValue = lastValue;
+                lStderrLinesSeen = lStderrLines;
                 for (int i = 0; i < 10; i++) { Thread.Sleep(50); Application.DoEvents(); }
             }
             p.Dispose();
@@ -373,8 +373,8 @@ namespace UDC2Stick
         {
             // Counts every stderr line, including empty-data callbacks. StartExecute uses this
             // count to tell when output has gone quiet.
-            lastValue++;
-            long lVariable = 0;
+            lStderrLines++;
+            long lCopied = 0;
             double dProgress = 0;
             if (e != null && e.Data != null)
             {
@@ -390,14 +390,14 @@ namespace UDC2Stick
                 if (e.Data.Contains("M") && !e.Data.Contains("records"))
                 {
                     // get value from data
-                    string strvTemp = e.Data;
-                    strvTemp = strvTemp.Replace("M", "");
-                    strvTemp = strvTemp.Replace(".", "");
-                    strvTemp = strvTemp.Replace(",", "");
-                    if (long.TryParse(strvTemp, out lVariable))
+                    string strCopiedMiB = e.Data;
+                    strCopiedMiB = strCopiedMiB.Replace("M", "");
+                    strCopiedMiB = strCopiedMiB.Replace(".", "");
+                    strCopiedMiB = strCopiedMiB.Replace(",", "");
+                    if (long.TryParse(strCopiedMiB, out lCopied))
                     {
-                        lVariable = lVariable * 1024 * 1024;
-                        dProgress = ((double)lVariable / (double)lNewIsoFileSize) * 100;
+                        lCopied = lCopied * 1024 * 1024;
+                        dProgress = ((double)lCopied / (double)lNewIsoFileSize) * 100;
                         // The value must lie within 0..Maximum (100) or ProgressBar throws.
                         // Convert.ToInt16 rounds to nearest, with halves going to even.
                         SetProgressBar(Convert.ToInt16(dProgress));
