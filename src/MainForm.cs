@@ -711,15 +711,15 @@ namespace UDC2Stick
         {
             int iRC = 0;
             string curDir = System.IO.Directory.GetCurrentDirectory();
-            FileInfo files;
-            string[] dirs = null;
+            FileInfo isoFileInfo;
+            string[] isoFiles = null;
             try
             {
                 // Searches the working directory tree first. The parent directory tree is searched
                 // only if the first search found nothing.
-                dirs = System.IO.Directory.GetFiles(curDir, "*.iso", System.IO.SearchOption.AllDirectories);
-                if (dirs.Length == 0)
-                    dirs = System.IO.Directory.GetFiles(curDir + "\\..", "*.iso", System.IO.SearchOption.AllDirectories);
+                isoFiles = System.IO.Directory.GetFiles(curDir, "*.iso", System.IO.SearchOption.AllDirectories);
+                if (isoFiles.Length == 0)
+                    isoFiles = System.IO.Directory.GetFiles(curDir + "\\..", "*.iso", System.IO.SearchOption.AllDirectories);
             }
             catch (UnauthorizedAccessException)
             {
@@ -733,23 +733,23 @@ namespace UDC2Stick
                 return 0;
             }
 
-            // Access and IO errors leave dirs null, which is reported as no image found.
-            if (dirs == null)
+            // Access and IO errors leave isoFiles null, which is reported as no image found.
+            if (isoFiles == null)
             {
                 return iRC;
             }
 
-            foreach (string dir in dirs)
+            foreach (string isoFile in isoFiles)
             {
-                if (dir.Contains(".iso"))
+                if (isoFile.Contains(".iso"))
                 {
-                    files = new FileInfo(dir);
-                    if (IsVALBEDORIsoFile(files.FullName))
+                    isoFileInfo = new FileInfo(isoFile);
+                    if (IsVALBEDORIsoFile(isoFileInfo.FullName))
                     {
                         // The shortened path is shown, and the full path goes to arrIsofileItems
                         // at the same index.
-                        comboBox_SourceFile.Items.Add(CreateShortPathForIsofile(files.FullName, 65));
-                        arrIsofileItems.Add(files.FullName);
+                        comboBox_SourceFile.Items.Add(CreateShortPathForIsofile(isoFileInfo.FullName, 65));
+                        arrIsofileItems.Add(isoFileInfo.FullName);
                         iRC = 1;
                     }
                 }
