@@ -49,9 +49,9 @@ namespace UDC2Stick
                         // Escapes backslash and single quote for the WQL string literal. Example:
                         // O'Neil becomes O\'Neil.
                         string strEscapedCaption = (strCaption ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
-                        ManagementObjectSearcher disk1Searcher = new ManagementObjectSearcher(
+                        ManagementObjectSearcher usbDiskSearcher = new ManagementObjectSearcher(
                             "select * from Win32_DiskDrive where InterfaceType='USB' and Caption='" + strEscapedCaption + "'");
-                        foreach (ManagementObject usbDisk in disk1Searcher.Get())
+                        foreach (ManagementObject usbDisk in usbDiskSearcher.Get())
                         {
                             foreach (ManagementObject part in new ManagementObjectSearcher(
                                 "ASSOCIATORS OF {Win32_DiskDrive.DeviceID='" + (usbDisk["DeviceID"]) +
@@ -82,9 +82,9 @@ namespace UDC2Stick
                     // DriveType 2 selects removable logical disks. Name comes back as "E:" and is
                     // stored as "E:\".
                     ManagementObjectSearcher diskSearcher = new ManagementObjectSearcher("select * from Win32_LogicalDisk where DriveType=2");
-                    foreach (ManagementObject partition in diskSearcher.Get())
+                    foreach (ManagementObject logicalDisk in diskSearcher.Get())
                     {
-                        foreach (PropertyData value in partition.Properties)
+                        foreach (PropertyData value in logicalDisk.Properties)
                         {
                             try
                             {
@@ -450,9 +450,9 @@ namespace UDC2Stick
 
             // get 'Index' from Win32_DiskDrive for selected 'USB Driveletter'
             bool bFound = false;
-            ManagementObjectSearcher disk1Searcher = new ManagementObjectSearcher(
+            ManagementObjectSearcher usbDiskSearcher = new ManagementObjectSearcher(
                 "SELECT * FROM " + "Win32_DiskDrive" + " WHERE InterfaceType LIKE 'USB%'");
-            foreach (ManagementObject usbdisk in disk1Searcher.Get())
+            foreach (ManagementObject usbdisk in usbDiskSearcher.Get())
             {
                 if (usbdisk == null || bFound)
                 {
@@ -933,9 +933,9 @@ namespace UDC2Stick
                 string strCaption = string.Empty;
                 string strDriveletter = string.Empty;
                 bool bFound = false;
-                ManagementObjectSearcher disk1Searcher = new ManagementObjectSearcher(
+                ManagementObjectSearcher usbDiskSearcher = new ManagementObjectSearcher(
                     "SELECT * FROM " + "Win32_DiskDrive" + " WHERE InterfaceType LIKE 'USB%'");
-                foreach (ManagementObject usbdisk in disk1Searcher.Get())
+                foreach (ManagementObject usbdisk in usbDiskSearcher.Get())
                 {
                     if (usbdisk == null || bFound)
                     {
