@@ -664,16 +664,16 @@ namespace UDC2Stick
             return;
         }
 
-        private void AppendTextDebug(string Text)
+        private void AppendTextDebug(string strText)
         {
             if (DebugTextBox.InvokeRequired)
             {
                 // Same marshalling as SetProgressBar.
-                this.Invoke(new MethodInvoker(() => AppendTextDebug(Text)));
+                this.Invoke(new MethodInvoker(() => AppendTextDebug(strText)));
                 return;
             }
 
-            DebugTextBox.AppendText(Text + Environment.NewLine);
+            DebugTextBox.AppendText(strText + Environment.NewLine);
             DebugTextBox.Update();
         }
         private void InsertTextDebugBox(string strText)
