@@ -397,7 +397,7 @@ namespace UDC2Stick
                     if (long.TryParse(strCopiedMiB, out lCopied))
                     {
                         lCopied = lCopied * 1024 * 1024;
-                        dProgress = ((double)lCopied / (double)lNewIsoFileSize) * 100;
+                        dProgress = ((double)lCopied / lNewIsoFileSize) * 100;
                         // The value must lie within 0..Maximum (100) or ProgressBar throws.
                         // Convert.ToInt16 rounds to nearest, with halves going to even.
                         SetProgressBar(Convert.ToInt16(dProgress));
@@ -930,7 +930,6 @@ namespace UDC2Stick
             try
             {
                 // get 'Index' from Win32_DiskDrive for selected 'USB Driveletter'
-                string strCaption = string.Empty;
                 string strDriveletter = string.Empty;
                 bool bFound = false;
                 ManagementObjectSearcher usbDiskSearcher = new ManagementObjectSearcher(
@@ -1016,8 +1015,7 @@ namespace UDC2Stick
             ProgressBar_FileCopy.Maximum = 100;
 
 
-            bool bReturn = false;
-            bReturn = WriteIsoFileBinaryDD();
+            bool bReturn = WriteIsoFileBinaryDD();
 
             // Failure is reported if either the return value or the captured dd error text signals
             // it.
@@ -1028,7 +1026,7 @@ namespace UDC2Stick
                 {
                     string logmessage = "WriteIsoFileBinaryDD(): " + bReturn.ToString() +
                         "\r\n  strDDErrorText: " +
-                        strDDErrorText.ToString() +
+                        strDDErrorText +
                         "\r\n  progressBar: " + ProgressBar_FileCopy.Value.ToString();
                     WriteLog(logmessage, tw);
                 }
