@@ -555,7 +555,9 @@ namespace UDC2Stick
                 if (bDebugRun)
                 {
                     InsertTextDebugBox(GetErrorTextDiskpart(iError));
-                    }                // 'dd' execution
+                }
+
+                // 'dd' execution
                 // Waits 5 seconds before the script is deleted and dd opens the disk.
                 Thread.Sleep(5000);
                 System.IO.File.Delete(strFileNameDiskpartScript);
